@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace MiroRio
+{
+  /// <summary>
+  /// Events of _IFAROExtendedConnectPointEvents; this program subscribes to none of them.
+  /// </summary>
+  [TypeLibType(16)]
+  [ComVisible(false)]
+  public interface _IFAROExtendedConnectPointEvents_Event
+  {
+  }
+}

@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+
+namespace MiroRio
+{
+  /// <summary>
+  /// Events of _IVelnonorDeviceManagementConnectPointEvents; this program subscribes to none of
+  /// them.
+  /// </summary>
+  [TypeLibType(16)]
+  [ComVisible(false)]
+  public interface _IVelnonorDeviceManagementConnectPointEvents_Event
+  {
+  }
+}
