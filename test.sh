@@ -4,5 +4,5 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build tests -nologo -v q
-export MONO_IOMAP=all LD_PRELOAD=$PWD/stubs/bin/Debug/net48/modemlines.so
+export HOME=$(mktemp -d) MONO_IOMAP=all LD_PRELOAD=$PWD/stubs/bin/Debug/net48/modemlines.so
 xvfb-run -a dotnet test tests --no-build -nologo
