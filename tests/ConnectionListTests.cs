@@ -46,7 +46,7 @@ public class ConnectionListTests
     }
 
     [Fact]
-    public void TheDialogsTestAndOkReportAMissingPortAndOkKeepsTheDialogOpen()
+    public void TheDialogsTestAndOkReportAPortThatIsMissingOrGivesNoSerialNumberAndOkKeepsTheDialogOpen()
     {
         bool bStillOpen = false;
         Run(() =>
@@ -57,12 +57,14 @@ public class ConnectionListTests
                 Click(d, "button_Test");
                 Click(d, "button_Ok");
                 bStillOpen = d.Visible;
+                Fill(d, "Arm", Echo);
+                Click(d, "button_Test");
                 Click(d, "button_Cancel");
             }))
             {
                 new FormDataEntry().ShowDialog();
                 // The dialog says BadComOrPin only for a port that opened and gave no answer.
-                Assert.Equal(new[] { Text("ComPortUnavailable"), Text("ComPortUnavailable") }, dialogs.Messages);
+                Assert.Equal(new[] { Text("ComPortUnavailable"), Text("ComPortUnavailable"), Text("BadComOrPin") }, dialogs.Messages);
             }
         });
         Assert.True(bStillOpen);

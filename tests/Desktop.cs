@@ -14,27 +14,38 @@ using Xunit;
 
 /// <summary>
 /// What the Windows Forms tests share: the NordvikArm stand-in behind the port COM7 in the working
-/// folder, as the README's start command sets it up, and ways to drive the program's windows.
+/// folder, as the README's start command sets it up, a port COM6 that only echoes, and ways to
+/// drive the program's windows.
 /// </summary>
 public class Desktop : IDisposable
 {
     public const string Port = "COM7";
+    public const string Echo = "COM6";
     public const string Serial = "NA0701234";
-    private readonly Process m_link;
+    private readonly Process[] m_links;
 
     public Desktop()
     {
         string standIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "nordvikarm");
-        m_link = Process.Start(new ProcessStartInfo("socat", "pty,link=" + Port + ",raw,echo=0 \"EXEC:" + standIn + " " + Serial + "\"") { UseShellExecute = false });
-        for (int i = 0; i < 50 && !File.Exists(Port); ++i)
+        m_links = new[] { Link(Port, standIn + " " + Serial), Link(Echo, "cat") };
+    }
+
+    private static Process Link(string sPort, string sProgram)
+    {
+        Process link = Process.Start(new ProcessStartInfo("socat", "pty,link=" + sPort + ",raw,echo=0 \"EXEC:" + sProgram + "\"") { UseShellExecute = false });
+        for (int i = 0; i < 50 && !File.Exists(sPort); ++i)
         {
             Thread.Sleep(100);
         }
+        return link;
     }
 
     public void Dispose()
     {
-        m_link.Kill();
+        foreach (Process link in m_links)
+        {
+            link.Kill();
+        }
     }
 
     public static string Text(string sName, params object[] args)
