@@ -161,6 +161,27 @@ public class ConnectionListTests
     }
 
     [Fact]
+    public void UncheckingOneOfTwoCheckedConnectionsOnAPortLeavesTheOtherChecked()
+    {
+        // Two checked connections on one port, as an edit by Return or the menu leaves them.
+        SaveList("A", Port, true, "B", Port, true);
+        Run(() =>
+        {
+            Form1 form = new Form1();
+            form.Show();
+            ListViewItem[] items = List(form).Items.Cast<ListViewItem>().ToArray();
+            using (Dialogs dialogs = new Dialogs())
+            {
+                Raise(List(form), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+                items[0].Checked = false;
+                Assert.Empty(dialogs.Messages);
+            }
+            Assert.True(items[1].Checked);
+            form.Dispose();
+        });
+    }
+
+    [Fact]
     public void CloseSavesTheListAndTheCheckedPortsAndTheNextStartShowsThem()
     {
         SaveList("Spare", "COM8", false);

@@ -327,13 +327,13 @@ namespace PrivoRo
         {
             if (m_bInitialized)
             {
-                // The duplicate test runs before the count, so a clash frees its slot first. It
-                // unchecks the other item using the same port, and the limit test then no longer
-                // counts that item.
-                CheckForDuplicateComm(e.Index);
-
                 if (e.NewValue == CheckState.Checked)
                 {
+                    // The duplicate test runs before the count, so a clash frees its slot first. It
+                    // unchecks the other item using the same port, and the limit test then no longer
+                    // counts that item.
+                    CheckForDuplicateComm(e.Index);
+
                     if (CheckForMaxConnections(e.Index))
                     {
                         // Changing NewValue vetoes the check, so the item stays unchecked.
