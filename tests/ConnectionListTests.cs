@@ -91,7 +91,7 @@ public class ConnectionListTests
     [Fact]
     public void EditByDoubleClickReturnOrMenuOpensTheDialogFilledInAndOkUpdatesTheItem()
     {
-        SaveList("Arm", Port, true);
+        SaveList("Arm", Port, true, "Spare", "COM8", true);
         Run(() =>
         {
             Form1 form = new Form1();
@@ -102,16 +102,22 @@ public class ConnectionListTests
             using (Dialogs dialogs = new Dialogs(
                 d => { shownNames[0] = Find<TextBox>(d, "textBox_Name").Text; Fill(d, "One", Port); Click(d, "button_Ok"); },
                 d => { shownNames[1] = Find<TextBox>(d, "textBox_Name").Text; Fill(d, "Two", Port); Click(d, "button_Ok"); },
-                d => { shownNames[2] = Find<TextBox>(d, "textBox_Name").Text; Fill(d, "Three", Port); Click(d, "button_Ok"); }))
+                d => { shownNames[2] = Find<TextBox>(d, "textBox_Name").Text; Fill(d, "Three", Port); Click(d, "button_Ok"); },
+                d => { Fill(d, "Spare", Port); Click(d, "button_Ok"); }))
             {
                 Raise(List(form), "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0));
                 Raise(List(form), "OnKeyDown", new KeyEventArgs(Keys.Return));
                 Menu(form, 0, "Menu_Edit");
                 Assert.Empty(dialogs.Messages);
+
+                // A checked connection edited onto the port of another checked one takes it over.
+                Menu(form, 1, "Menu_Edit");
+                Assert.Equal(new[] { Text("ComAlreadyUsedDisable", Port) }, dialogs.Messages);
             }
 
             Assert.Equal(new[] { "Arm", "One", "Two" }, shownNames);
             Assert.Equal(new[] { "Three on COM7", "Three", "****", Port }, item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
+            Assert.Equal(new[] { false, true }, List(form).Items.Cast<ListViewItem>().Select(i => i.Checked));
             form.Dispose();
         });
     }
@@ -163,7 +169,7 @@ public class ConnectionListTests
     [Fact]
     public void UncheckingOneOfTwoCheckedConnectionsOnAPortLeavesTheOtherChecked()
     {
-        // Two checked connections on one port, as an edit by Return or the menu leaves them.
+        // Two checked connections on one port, as a list file can hold them.
         SaveList("A", Port, true, "B", Port, true);
         Run(() =>
         {

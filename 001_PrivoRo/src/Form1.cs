@@ -240,6 +240,12 @@ namespace PrivoRo
                 item.SubItems[1].Text = newform.GetName();
                 item.SubItems[2].Text = newform.GetPassCode();
                 item.SubItems[3].Text = newform.GetPort();
+
+                // A checked connection moved onto a used port takes it over, as a check does.
+                if (item.Checked)
+                {
+                    CheckForDuplicateComm(item.Index);
+                }
             }
         }
         private void VerifyConnection(ListViewItem item)
