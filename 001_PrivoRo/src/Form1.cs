@@ -278,10 +278,10 @@ namespace PrivoRo
                 for (int i = 0; i < 3; ++i)
                 {
                     arrBytes[0] = 0x02; arrBytes[1] = 0x04; arrBytes[2] = (byte)'s'; arrBytes[3] = (byte)'y';
-                    serialPort.Write(arrBytes, 0, 4);
-                    Thread.Sleep(250);
                     try
                     {
+                        serialPort.Write(arrBytes, 0, 4);
+                        Thread.Sleep(250);
                         int nNumBytesRead = serialPort.Read(arrBytes, 0, 32);
 
                         // A read shorter than 32 bytes is retried, up to 3 sends in all. A timeout

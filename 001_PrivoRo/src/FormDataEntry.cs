@@ -273,7 +273,7 @@ namespace PrivoRo
             bool bSuccess = false;
             bool bError = false;
 
-            SerialPort spPorts = new SerialPort( "" + comboBox_Port.Text );
+            SerialPort spPorts = new SerialPort();
             spPorts.BaudRate = 115200;
             spPorts.DataBits = 8;
             spPorts.StopBits = StopBits.One;
@@ -283,6 +283,8 @@ namespace PrivoRo
             spPorts.ReadTimeout = 5000;
             try
             {
+                // An empty name, as when no COM port exists, throws here and is reported below.
+                spPorts.PortName = "" + comboBox_Port.Text;
                 spPorts.Open();
             }
             catch
@@ -306,11 +308,11 @@ namespace PrivoRo
                     pBuf[1] = 0x04;
                     pBuf[2] = (Byte)'s';
                     pBuf[3] = (Byte)'y';
-                    spPorts.Write(pBuf, 0, 4);
-                    System.Threading.Thread.Sleep(250);
                     int iResult = 0;
                     try
                     {
+                        spPorts.Write(pBuf, 0, 4);
+                        System.Threading.Thread.Sleep(250);
                         iResult = spPorts.Read(pBuf, 0, (int)(32));
                         if (32 == iResult)
                         {
@@ -332,7 +334,7 @@ namespace PrivoRo
                     }
                     catch
                     {
-                        // Any read exception ends the tries, and bSuccess stays false.
+                        // Any write or read exception ends the tries, and bSuccess stays false.
                         bError = true;
                         break;
                     }
