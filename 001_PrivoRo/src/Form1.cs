@@ -530,6 +530,7 @@ namespace PrivoRo
                          }
                      }
                  }
+                 mut.Close();
             }
         }
         private void ReadList()
@@ -606,6 +607,7 @@ namespace PrivoRo
 
             // Written even when nothing is checked, so the key always ends up with a count.
             theArm.SetValue("BluetoothConnections", nConnectionCount.ToString());
+            theArm.Close();
         }
 
         protected override void OnClosing(CancelEventArgs e)
