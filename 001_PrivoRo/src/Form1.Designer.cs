@@ -49,6 +49,7 @@ namespace PrivoRo {
             this.listView_Connections.UseCompatibleStateImageBehavior = false;
             this.listView_Connections.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listView_Connections_MouseDoubleClick);
             this.listView_Connections.MouseClick += new System.Windows.Forms.MouseEventHandler(this.listView_Connections_MouseClick);
+            this.listView_Connections.MouseDown += new System.Windows.Forms.MouseEventHandler(this.listView_Connections_MouseDown);
             this.listView_Connections.SelectedIndexChanged += new System.EventHandler(this.listView_Connections_SelectedIndexChanged);
             this.listView_Connections.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.listView_Connections_ItemCheck);
             this.listView_Connections.KeyDown += new System.Windows.Forms.KeyEventHandler(this.listView_Connections_KeyDown);

@@ -146,6 +146,15 @@ namespace PrivoRo
                     break;
             }
          }
+        private void listView_Connections_MouseDown(object sender, MouseEventArgs e)
+        {
+            // A click on a check box raises ItemCheck before MouseClick, so the left button's
+            // press turns on the ItemCheck rules too.
+            if (MouseButtons.Left == e.Button)
+            {
+                m_bInitialized = true;
+            }
+        }
         private void button1_Click(object sender, EventArgs e)
         {
             NewConnection();
