@@ -5,9 +5,9 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build stubs -v q -nologo
-dotnet build 001_PrivoRo -v q -nologo
+dotnet build PrivoRo -v q -nologo
 stubs=$PWD/stubs/bin/Debug/net48
-cd 001_PrivoRo/bin/Debug/net48
+cd PrivoRo/bin/Debug/net48
 cp "$stubs/VELNONORAtlServerApp.dll" .
 socat pty,link=COM5,raw,echo=0 EXEC:"$stubs/nordvikarm ${ARM_SERIAL:-NA0701234}" &
 trap 'kill $!' EXIT
