@@ -8,7 +8,7 @@ namespace MiroRio
   /// calls are declared.
   /// </summary>
   [Guid("E619DB33-21CF-4988-9255-EDE0A34B36A2")]
-  [TypeLibType(4160)]
+  [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
   [ComImport]
   public interface IFAROConnectPoint5
   {

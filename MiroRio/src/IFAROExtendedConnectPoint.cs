@@ -8,7 +8,7 @@ namespace MiroRio
   /// inserted or removed, and signatures must match the server exactly.
   /// </summary>
   [Guid("536EA0F4-38E9-4C45-9503-18325AD2DFC5")]
-  [TypeLibType(4160)]
+  [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
   [ComImport]
   public interface IFAROExtendedConnectPoint
   {

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace MiroRio
 {
   [Guid("089D8D99-E298-4480-A893-FF19E4054201")]
-  [TypeLibType(4160)]
+  [TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FDispatchable)]
   [ComImport]
   public interface IVelnonorDeviceManagementConnectPoint
   {

@@ -7,9 +7,9 @@ namespace MiroRio
   /// Dispatch-only (IDispatch) event source: calls are routed by DispId, not by order, so DispIds
   /// must stay unique and unchanged.
   /// </summary>
-  [InterfaceType(2)]
+  [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
   [Guid("52FD2AB4-0C98-4A03-94E5-B92312A7CC81")]
-  [TypeLibType(4096)]
+  [TypeLibType(TypeLibTypeFlags.FDispatchable)]
   [ComImport]
   public interface _IFAROConnectPointEvents5
   {

@@ -5,7 +5,7 @@ namespace MiroRio
   /// <summary>
   /// Events of _IFAROConnectPointEvents5 that this program subscribes to.
   /// </summary>
-  [TypeLibType(16)]
+  [TypeLibType(TypeLibTypeFlags.FHidden)]
   [ComVisible(false)]
   public interface _IFAROConnectPointEvents5_Event
   {

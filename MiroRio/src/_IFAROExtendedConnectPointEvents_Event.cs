@@ -5,7 +5,7 @@ namespace MiroRio
   /// <summary>
   /// Events of _IFAROExtendedConnectPointEvents; this program subscribes to none of them.
   /// </summary>
-  [TypeLibType(16)]
+  [TypeLibType(TypeLibTypeFlags.FHidden)]
   [ComVisible(false)]
   public interface _IFAROExtendedConnectPointEvents_Event
   {

@@ -6,7 +6,7 @@ namespace MiroRio
   /// Events of _IVelnonorDeviceManagementConnectPointEvents; this program subscribes to none of
   /// them.
   /// </summary>
-  [TypeLibType(16)]
+  [TypeLibType(TypeLibTypeFlags.FHidden)]
   [ComVisible(false)]
   public interface _IVelnonorDeviceManagementConnectPointEvents_Event
   {
