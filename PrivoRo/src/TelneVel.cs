@@ -16,22 +16,22 @@ namespace PrivoRo
         {
             // The value is assembled in an unsigned word first and then reinterpreted, so 0xFFFF
             // reads as -1 rather than failing or saturating.
-            ushort o16 = (ushort)c[uStartIndex];
-            o16 = (ushort)(o16 | ((ushort)c[uStartIndex+1]) << 8);
+            ushort o16 = c[uStartIndex];
+            o16 = (ushort)(o16 | c[uStartIndex+1] << 8);
             o = (short)o16;
             return 2;
         }
         /////////////////////////////////////////////////////////////////
         public uint GetBytes(out ushort o, byte[] c, uint uStartIndex)
         {
-            o = (ushort)c[uStartIndex];
-            o = (ushort)(o | ((ushort)c[uStartIndex+1]) << 8);
+            o = c[uStartIndex];
+            o = (ushort)(o | c[uStartIndex+1] << 8);
             return 2;
         }
         /////////////////////////////////////////////////////////////////
         public uint GetBytes(out int o, byte[] c, uint uStartIndex)
         {
-            uint o32 = (uint)c[uStartIndex];
+            uint o32 = c[uStartIndex];
             o32 = (o32 | ((uint)c[uStartIndex+1] << 8));
             o32 = (o32 | ((uint)c[uStartIndex+2] << 16));
             o32 = (o32 | ((uint)c[uStartIndex + 3] << 24));
@@ -42,10 +42,10 @@ namespace PrivoRo
         /////////////////////////////////////////////////////////////////
         public uint GetBytes(out uint o, byte[] c, uint uStartIndex)
         {
-            o = (uint)c[uStartIndex];
-            o = (uint)(o | ((uint)c[uStartIndex+1] << 8));
-            o = (uint)(o | ((uint)c[uStartIndex+2] << 16));
-            o = (uint)(o | ((uint)c[uStartIndex+3] << 24));
+            o = c[uStartIndex];
+            o = o | ((uint)c[uStartIndex+1] << 8);
+            o = o | ((uint)c[uStartIndex+2] << 16);
+            o = o | ((uint)c[uStartIndex+3] << 24);
             return 4;
         }
         /////////////////////////////////////////////////////////////////
