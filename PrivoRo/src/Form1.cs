@@ -55,7 +55,6 @@ namespace PrivoRo
         private void listView_Connections_MouseDoubleClick(object sender, EventArgs e)
         {
             int nCount = listView_Connections.Items.Count;
-            int nSelectedItems = listView_Connections.SelectedItems.Count;
 
             for (int i = 0; i < nCount; ++i )
             {
@@ -74,7 +73,6 @@ namespace PrivoRo
             MenuItem mi = (MenuItem)sender;
             string Menu = mi.Text;
             int nCount = listView_Connections.Items.Count;
-            int nSelectedItems = listView_Connections.SelectedItems.Count;
 
             for (int i = 0; i < nCount; ++i)
             {
@@ -165,7 +163,6 @@ namespace PrivoRo
             // A key press also turns on the ItemCheck rules, before Delete or Return is handled.
             m_bInitialized = true;
             int nCount = listView_Connections.Items.Count;
-            int nSelectedItems = listView_Connections.SelectedItems.Count;
 
             for (int i = 0; i < nCount; ++i)
             {
@@ -212,7 +209,6 @@ namespace PrivoRo
                 bAlreadyUsed = false;
 
                 int nCount = listView_Connections.Items.Count;
-                int nSelectedItems = listView_Connections.SelectedItems.Count;
 
                 for (int i = 0; i < nCount; ++i)
                 {
@@ -364,7 +360,6 @@ namespace PrivoRo
 
             ListViewItem item = listView_Connections.Items[nIndexJustChecked];
             int nCount = listView_Connections.Items.Count;
-            int nSelectedItems = listView_Connections.SelectedItems.Count;
             // During ItemCheck the item's Checked still holds its old value, so the loop skips it
             // and the count starts at 1 for it. Example: two other items checked gives 3, which is
             // over the limit.
@@ -396,7 +391,6 @@ namespace PrivoRo
 
             ListViewItem item = listView_Connections.Items[nIndexJustChecked];
             int nCount = listView_Connections.Items.Count;
-            int nSelectedItems = listView_Connections.SelectedItems.Count;
 
             if (null != item)
             {
@@ -531,10 +525,10 @@ namespace PrivoRo
                              // other form makes Parse throw.
                              int nPort = Int32.Parse(listView_Connections.Items[i].SubItems[3].Text.Remove(0, 3)); //Remove 'COM' to get port number
 
-                             if (0 == ((MiroRio.IFAROConnectPoint5)com.m_theArm).DebugFunc(0, 801, nPort))
+                             if (0 == com.m_theArm.DebugFunc(0, 801, nPort))
                              {
                                  // Sent only when the 801 call returns 0.
-                                 int hr = ((MiroRio.IFAROConnectPoint5)com.m_theArm).DebugFunc(0, 800, nPort);
+                                 com.m_theArm.DebugFunc(0, 800, nPort);
                              }
                          }
                      }

@@ -159,7 +159,7 @@ namespace PrivoRo
                 // With more than one USB device reported, the advanced values are not read.
                 if (1 < iNumConnections)
                 {
-                    DialogResult resCom = MessageBox.Show(string.Format(Properties.Resources.OnlyOneUsbConnection, iNumConnections)
+                    MessageBox.Show(string.Format(Properties.Resources.OnlyOneUsbConnection, iNumConnections)
                         , "NORDVIK" // caption
                         , MessageBoxButtons.OK
                         , MessageBoxIcon.Hand
@@ -180,7 +180,7 @@ namespace PrivoRo
                         bool bSuccess = m_theArm.BT_GetAddress(out sValue);
                         if (!bSuccess)
                         {
-                            DialogResult resCom = MessageBox.Show(Properties.Resources.ResourceManager.GetString("ErrorGettingAdvInfo"), "NORDVIK",
+                            MessageBox.Show(Properties.Resources.ResourceManager.GetString("ErrorGettingAdvInfo"), "NORDVIK",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             // This early return skips the final re-enable, so both buttons are
                             // re-enabled here.
@@ -202,7 +202,7 @@ namespace PrivoRo
                         }
                         else
                         {
-                            DialogResult resCom = MessageBox.Show(Properties.Resources.ResourceManager.GetString("ErrorGettingAdvInfo"), "NORDVIK",
+                            MessageBox.Show(Properties.Resources.ResourceManager.GetString("ErrorGettingAdvInfo"), "NORDVIK",
                                 MessageBoxButtons.OK, MessageBoxIcon.Hand);
                             button_Test.Enabled = true;
                             button_Advanced.Enabled = true;
@@ -213,7 +213,7 @@ namespace PrivoRo
                     }
                     else
                     {
-                        DialogResult resCom = MessageBox.Show(Properties.Resources.ResourceManager.GetString("BluetoothNotSupported"), "NORDVIK",
+                        MessageBox.Show(Properties.Resources.ResourceManager.GetString("BluetoothNotSupported"), "NORDVIK",
                             MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         button_Test.Enabled = true;
                     }
@@ -221,7 +221,7 @@ namespace PrivoRo
             }
             else
             {
-                DialogResult resCom = MessageBox.Show(Properties.Resources.ResourceManager.GetString("BluetoothEquippedArm"), "NORDVIK", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(Properties.Resources.ResourceManager.GetString("BluetoothEquippedArm"), "NORDVIK", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 
                 button_Test.Enabled = true;
             }
@@ -284,12 +284,12 @@ namespace PrivoRo
             try
             {
                 // An empty name, as when no COM port exists, throws here and is reported below.
-                spPorts.PortName = "" + comboBox_Port.Text;
+                spPorts.PortName = comboBox_Port.Text;
                 spPorts.Open();
             }
             catch
             {
-                DialogResult resCom = MessageBox.Show(Properties.Resources.ResourceManager.GetString("ComPortUnavailable"), "NORDVIK", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(Properties.Resources.ResourceManager.GetString("ComPortUnavailable"), "NORDVIK", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 bError = true;
             }
 
@@ -313,7 +313,7 @@ namespace PrivoRo
                     {
                         spPorts.Write(pBuf, 0, 4);
                         System.Threading.Thread.Sleep(250);
-                        iResult = spPorts.Read(pBuf, 0, (int)(32));
+                        iResult = spPorts.Read(pBuf, 0, 32);
                         if (32 == iResult)
                         {
                             // All 64 bytes are decoded as 32 UTF-16 chars. Reads fill at most
@@ -342,7 +342,7 @@ namespace PrivoRo
                 // One message covers both short reads and exceptions.
                 if (!bSuccess)
                 {
-                    DialogResult resCom = MessageBox.Show(Properties.Resources.ResourceManager.GetString("BadComOrPin"), "NORDVIK", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(Properties.Resources.ResourceManager.GetString("BadComOrPin"), "NORDVIK", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
                 // The port is closed only on the path where it was opened.
                 spPorts.Close();
