@@ -15,8 +15,8 @@ namespace PrivoRo
     {
         private int m_nNewItemIndex = 1;
         private ContextMenu popUpMenu;
-        private MenuItem Currentcheck;
-        private MenuItem checkBold, checkItalic, checkUnderline;
+        private MenuItem menuItem_Current;
+        private MenuItem menuItem_Edit, menuItem_Delete, menuItem_Test;
         /// <summary>
         /// Stays false until the first left click or key press in the list, so the ItemCheck raised
         /// while ReadList fills the list at startup skips the duplicate-port and two-connection
@@ -130,13 +130,13 @@ namespace PrivoRo
                     // Bind the ContextMenu to the Form.    
                     this.ContextMenu = popUpMenu;
 
-                    // Get references to the MenuItems for checking.
-                    checkBold = this.ContextMenu.MenuItems[0];
-                    checkItalic = this.ContextMenu.MenuItems[1];
-                    checkUnderline = this.ContextMenu.MenuItems[2];
+                    // Get references to the MenuItems.
+                    menuItem_Edit = this.ContextMenu.MenuItems[0];
+                    menuItem_Delete = this.ContextMenu.MenuItems[1];
+                    menuItem_Test = this.ContextMenu.MenuItems[2];
 
-                    // Assign the default check state.
-                    Currentcheck = checkBold;
+                    // Assign the default item.
+                    menuItem_Current = menuItem_Edit;
                     break;
                 case MouseButtons.Middle:
                     break;
